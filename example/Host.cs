@@ -60,6 +60,7 @@ public class Host
         }
         if (rocket != null)
         {
+            Send("FixedUpdate");
             Physics();
         }
         Send("Update");
@@ -88,7 +89,7 @@ public class Host
         Application.levelToLoad = null;
         MonoBehaviour.coroutines.Clear();
         scene.Clear();
-        boat = sea = rocket = ground = null;
+        rocket = ground = null;
         Add("TitleGUI").AddComponent<TitleGUI>();
         if (level == "game")
         {

@@ -5,7 +5,7 @@ using DigitalRuby.PyroParticles;
 using UnityEngine;
 using Xunit;
 
-// The scripts keep static state between rounds: one class, so that xunit runs the tests one after another
+// The scripts keep static state: one class, so that xunit runs the tests one after another
 public class JobTests
 {
     StringWriter output = new StringWriter();
@@ -120,6 +120,7 @@ public class JobTests
         Assert.Equal(10, host.legs[3].GetComponent<Rigidbody>().mass);
         Assert.Contains("sound explosion\nspawned explosion\nspawned fire", Printed);
         Assert.False(host.boat.GetComponent<LandingBoat>().canvas.enabled);
+        Hold(host, "Throttle", 0.3f);
         host.Wait(5);
         Round(0, 2.5f, 1, host);
         foreach (GameObject leg in host.legs)

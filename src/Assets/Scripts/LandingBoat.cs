@@ -147,7 +147,7 @@ public class LandingBoat : MonoBehaviour
             DestroyLeg(col);
         }
 
-        if (col.collider.name == "Rocket")
+        if (col.collider.name == "Rocket" && block == false)
         {
             gameOver = true;
         }

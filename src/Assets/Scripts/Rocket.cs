@@ -71,7 +71,7 @@ public class Rocket : MonoBehaviour
     }
 
 
-    void Update()
+    void FixedUpdate()
     {
 
         vel = rb.velocity.y;
