@@ -6,13 +6,13 @@ using UnityEngine;
 using Xunit;
 
 // The scripts keep static state: one class, so that xunit runs the tests one after another
-public class JobTests
+public class GameTests
 {
     StringWriter output = new StringWriter();
     int successes = PlayerPrefs.GetInt("Successes");
     int failures = PlayerPrefs.GetInt("Failures");
 
-    public JobTests() => Console.SetOut(output);
+    public GameTests() => Console.SetOut(output);
 
     string Printed => output.ToString();
 
@@ -45,14 +45,14 @@ public class JobTests
     }
 
     [Fact]
-    public void Job1_TitleAsksForTheBanner()
+    public void TitleAsksForTheBanner()
     {
         Assert.Equal("title", new Host().level);
         Assert.Contains("ad banner", Printed);
     }
 
     [Fact]
-    public void Job2_DifficultyPlacesTheRocket()
+    public void DifficultyPlacesTheRocket()
     {
         GameObject easy = Round("Easy").rocket;
         Assert.False(easy.GetComponent<Rocket>().front.enabled);
@@ -64,7 +64,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job3_ThrottlePushesUntilTheTankIsEmpty()
+    public void ThrottlePushesUntilTheTankIsEmpty()
     {
         Host host = Round(0, 20, 0);
         host.Press("Throttle");
@@ -82,7 +82,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job4_SteeringCarriesTheRocketSideways()
+    public void SteeringCarriesTheRocketSideways()
     {
         Host host = Round(0, 20, 0);
         Hold(host, "LeftSteer", 0.2f);
@@ -92,7 +92,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job5_LandingCountsASuccess_NotWhileLegsLiftOff_AndTheSeaNothingOnceTheRoundHasEnded()
+    public void LandingCountsASuccess_NotWhileLegsLiftOff_AndTheSeaNothingOnceTheRoundHasEnded()
     {
         Host host = Round(0, 2.01f, 1);
         Hold(host, "Throttle", 0.3f);
@@ -111,7 +111,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job6_HardLandingOrTheBodyOnTheBoatCountsOneFailure()
+    public void HardLandingOrTheBodyOnTheBoatCountsOneFailure()
     {
         Host host = Round(0, 4, 10);
         host.Wait(0.5f);
@@ -132,7 +132,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job7_LegInTheSeaSinksTheRocket_Job8_TheNextRoundShowsTheSavedScore()
+    public void LegInTheSeaSinksTheRocket_TheNextRoundShowsTheSavedScore()
     {
         Host host = Round(20, 1, 2);
         host.Wait(1);
@@ -145,7 +145,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job9_PauseGoesToTheTitleWithTheRoundsAd()
+    public void PauseGoesToTheTitleWithTheRoundsAd()
     {
         Host host = Round("Easy");
         host.Press("Pause");
@@ -155,7 +155,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job10_EffectsReportTheirCollisions()
+    public void EffectsReportTheirCollisions()
     {
         GameObject meteor = new GameObject("meteor");
         FireProjectileScript projectile = meteor.AddComponent<FireProjectileScript>();
