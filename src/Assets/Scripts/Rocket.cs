@@ -51,7 +51,7 @@ public class Rocket : MonoBehaviour
         fuelRect = new Rect(fueltankX, fueltankY, fueltankW, fueltankH);
         if (TitleGUI.hard)
         {
-            transform.Rotate(new Vector3((Random.Range(-2, 2)), (Random.Range(-2, 2)), (Random.Range(-2, 2))));
+            transform.Rotate(new Vector3(Random.Range(-2, 2), Random.Range(-2, 2), Random.Range(-2, 2)));
             transform.position = new Vector3(Random.Range(-5, 5), 30, Random.Range(-5, 5));
 
         }
@@ -61,7 +61,7 @@ public class Rocket : MonoBehaviour
             back.enabled = false;
             fronttxt.enabled = false;
             backtxt.enabled = false;
-            transform.Rotate(new Vector3(0, (Random.Range(-10, 10)), (Random.Range(-10, 10))));
+            transform.Rotate(new Vector3(0, Random.Range(-10, 10), Random.Range(-10, 10)));
             transform.position = new Vector3(Random.Range(-10, 10), 30, 0);
         }
 
